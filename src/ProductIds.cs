@@ -1,0 +1,167 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Static tables keyed by internal product id. Store ids on each platform map onto these same
+/// internal ids, so a new product needs an entry in every table that uses its key.
+/// </summary>
+public class ProductIds : MonoBehaviour
+{
+	// VALUES
+	public static Hashtable VALUES = new Hashtable() {
+		{"cherries1",	2000},
+		{"cherries2",	10000},
+		{"cherries3",	30000},
+		{"cherries4",	100000},
+		{"melons1",		30},
+		{"melons2",		300},
+		{"melons3",		1000},
+		{"melons4",		2500},
+		{"cards1",		5}
+	};
+
+	// BONUS
+	public static Hashtable BONUS = new Hashtable() {
+		{"cherries1",	0},
+		{"cherries2",	5000},
+		{"cherries3",	10000},
+		{"cherries4",	50000},
+		{"melons1",		0},
+		{"melons2",		10},
+		{"melons3",		50},
+		{"melons4",		100},
+		{"cards1",		0}
+	};
+	
+	/// <summary>
+	/// Bundle contents, looked up through PACKS_VALUES by the pack id the store tables map to.
+	/// </summary>
+	public static Hashtable PACK_1 = new Hashtable() {
+		{"cherries",	7000},
+		{"melons",		40},
+		{"turbos",		10}
+	};
+	
+	public static Hashtable PACK_2 = new Hashtable() {
+		{"cherries",	150000},
+		{"melons",		90},
+		{"turbos",		20}
+	};
+	
+	public static Hashtable PACK_3 = new Hashtable() {
+		{"cherries",	36000},
+		{"melons",		200},
+		{"turbos",		50}
+	};
+	
+	public static Hashtable PACKS_VALUES = new Hashtable() {
+		{"pack1", 		PACK_1},
+		{"pack2", 		PACK_2},
+		{"pack3", 		PACK_3}
+	};
+	
+	// ================== IOS
+	public static Hashtable IOS_IDS = new Hashtable() {
+		{"rws2_gifts_1",		"cherries1"},
+		{"rws2_gifts_2",		"cherries2"},
+		{"rws2_gifts_3",		"cherries3"},
+		{"rws2_gifts_4",		"cherries4"},
+		{"rws2_stars_1",		"melons1"},
+		{"rws2_stars_2",		"melons2"},
+		{"rws2_stars_3",		"melons3"},
+		{"rws2_stars_4",		"melons4"},
+		{"rws2_scratch_1",		"cards1"},
+		{"rws2_bundle_starter",	"pack1"},
+		{"rws2_bundle_advance",	"pack2"},
+		{"rws2_bundle_pro",		"pack3"}
+	};
+	
+	// ================== GOOGLE
+	public static Hashtable GOOGLE_IDS = new Hashtable() {
+		{"rws2gp_gifts_1",			"cherries1"},
+		{"rws2gp_gifts_2",			"cherries2"},
+		{"rws2gp_gifts_3",			"cherries3"},
+		{"rws2gp_gifts_4",			"cherries4"},
+		{"rws2gp_stars_1",			"melons1"},
+		{"rws2gp_stars_2",			"melons2"},
+		{"rws2gp_stars_3",			"melons3"},
+		{"rws2gp_stars_4",			"melons4"},
+		{"rws2gp_scratch_1",		"cards1"},
+		{"rws2gp_bundle_starter",	"pack1"},
+		{"rws2gp_bundle_advance",	"pack2"},
+		{"rws2gp_bundle_pro",		"pack3"}
+	};
+	
+	/// <summary>
+	/// Starts with empty strings for every internal id, including the packs.
+	/// </summary>
+	public static Hashtable PRODUCTS_PRICE = new Hashtable()
+	{
+		{"cherries1",	""},
+		{"cherries2",	""},
+		{"cherries3",	""},
+		{"cherries4",	""},
+		{"melons1",		""},
+		{"melons2",		""},
+		{"melons3",		""},
+		{"melons4",		""},
+		{"cards1",		""},
+		
+		{"pack1",		""},
+		{"pack2",		""},
+		{"pack3",		""}
+	};
+	
+	/// <summary>
+	/// Reverse lookup from internal id to store id by scanning values; returns null when no entry
+	/// maps to pid. If two store ids map to the same pid, Hashtable order decides which is
+	/// returned.
+	/// </summary>
+	public static string getStoreId(string pid, Hashtable storeIds)
+	{
+		string id = null;
+		foreach(DictionaryEntry entry in storeIds)
+		{
+			if((string)entry.Value == pid)
+			{
+				id = (string)entry.Key;
+				break;
+			}
+		} 
+		return id;
+	}
+	
+	/// <summary>
+	/// Every key is followed by a comma, so the split yields a trailing empty string as its last
+	/// element; callers get one more element than there are products.
+	/// </summary>
+	public static string[] getIdsIOS()
+	{
+		string ids = string.Empty;
+		foreach(DictionaryEntry entry in IOS_IDS)
+		{
+			ids += (string)entry.Key+",";
+		} 
+		return ids.Split(new char[]{','});
+	}
+	
+	public static string[] getIdsGoogle()
+	{
+		string ids = string.Empty;
+		foreach(DictionaryEntry entry in GOOGLE_IDS)
+		{
+			ids += (string)entry.Key+",";
+		} 
+		return ids.Split(new char[]{','});
+	}
+	
+	/// <summary>
+	/// productId is not read here; the price is always written under the empty-string key rather
+	/// than under productId.
+	/// </summary>
+	public static void setPriceByID(string productId, string price)
+	{
+		string id = string.Empty;
+		PRODUCTS_PRICE[id] = price;
+	}
+}
