@@ -1,0 +1,4 @@
+/// <summary>
+/// Zones that are unlocked during the game.
+/// </summary>
+public enum ZONE_TYPE {CAVE}
