@@ -75,9 +75,10 @@ public class CursorUtils : MonoBehaviour
 			case MousePhases.Moving:
 				if(cursorState == HitState.Down) cursorState = HitState.DownNoChange;
 				else if(cursorState == HitState.Up) cursorState = HitState.UpNoChange;
-					// The delta is measured from the press position, not from the last frame, so
-					// it grows over the length of a drag.
+					// The delta is the change since the last frame, and the cursor follows the
+					// pointer, as with touch.
 					deltaPos = Input.mousePosition - cursorPosition;
+					cursorPosition = Input.mousePosition;
 					deltaT = Time.deltaTime;
 			break;
 			case MousePhases.WheelMoving:

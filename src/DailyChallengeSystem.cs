@@ -60,7 +60,7 @@ public class DailyChallengeSystem : MonoBehaviour
 	
 	void Start()
 	{		
-		StartCoroutine(getCurrentData());
+		refresh();
 	}
 	
 	/// <summary>
@@ -69,7 +69,7 @@ public class DailyChallengeSystem : MonoBehaviour
 	public void refresh()
 	{
 		//ask server for currents time
-		ServerTime.instance.askForTime();
+		StartCoroutine(ServerTime.instance.askForTime());
 		
 		//get new values
 		StartCoroutine(getCurrentData());
@@ -84,7 +84,7 @@ public class DailyChallengeSystem : MonoBehaviour
 	private IEnumerator getCurrentData()
 	{
 		//as long as the server request has not finished, wait
-		while(ServerTime.instance.conState == CONNECTION_STATE.UNDEFINED)
+		while(ServerTime.instance.conState == CONNECTION_STATE.UNDEFINED || ServerTime.instance.conState == CONNECTION_STATE.PENDING)
 		{
 			yield return null;//wait for next frame
 		}

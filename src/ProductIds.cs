@@ -156,12 +156,15 @@ public class ProductIds : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// productId is not read here; the price is always written under the empty-string key rather
-	/// than under productId.
+	/// Writes the price under the internal id that the platform's store id maps to.
 	/// </summary>
 	public static void setPriceByID(string productId, string price)
 	{
-		string id = string.Empty;
+#if UNITY_IPHONE
+		string id = (string)IOS_IDS[productId];
+#else
+		string id = (string)GOOGLE_IDS[productId];
+#endif
 		PRODUCTS_PRICE[id] = price;
 	}
 }

@@ -82,9 +82,7 @@ public class SpinningObjects : MonoBehaviour
 		float ang;
 		if(!isRotating)
 		{
-			// Integer division: with 7 objects the step is 51 rather than 51.43 degrees, leaving a
-			// wider gap before the first object.
-			ang = ( 360 / numberOfObjects )*currNum;
+			ang = ( 360f / numberOfObjects )*currNum;
 			objectAngles[currNum] = ang;
 		}
 		else

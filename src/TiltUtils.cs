@@ -42,11 +42,10 @@ public class TiltUtils : MonoBehaviour
 			
 		} else {
 			
-			// The filter is stepped twice per frame, once for each axis, so the effective
-			// smoothing is stronger than sensitivity alone gives, and x and y come from different
-			// steps.
-			dir.x = LowPassFilterAccelerometer().x;
-			dir.y = LowPassFilterAccelerometer().y;
+			// One filter step a frame gives both axes.
+			Vector3 filtered = LowPassFilterAccelerometer();
+			dir.x = filtered.x;
+			dir.y = filtered.y;
 		}
 	}
 	
