@@ -55,6 +55,14 @@ public abstract class SceneTest : IDisposable
 		return GameObject.Find(path) != null;
 	}
 
+	/// <summary>
+	/// Outside a run the HUD is hidden, so that its Escape does not pause.
+	/// </summary>
+	protected static void HideHud()
+	{
+		GameObject.Find("GameHud").SetActive(false);
+	}
+
 	protected static Receiver NewReceiver()
 	{
 		return new GameObject("Receiver").AddComponent<Receiver>();
