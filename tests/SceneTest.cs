@@ -50,6 +50,11 @@ public abstract class SceneTest : IDisposable
 		return Get<CCText>(path).Text;
 	}
 
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 1e-3f, expected + " expected, got " + actual);
+	}
+
 	protected static bool Shown(string path)
 	{
 		return GameObject.Find(path) != null;
