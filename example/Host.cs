@@ -14,7 +14,16 @@ public static class Host
 		SceneBuilder.Build(Scenes.GAME);
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
-			Execute(line);
+		{
+			try
+			{
+				Execute(line);
+			}
+			catch (Exception e)
+			{
+				Debug.Log("cannot run \"" + line + "\": " + e.Message);
+			}
+		}
 	}
 
 	/// <summary>

@@ -112,7 +112,7 @@ namespace UnityEngine
 		public static bool isEditor { get; set; }
 		public static bool isWebPlayer { get; set; }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "game-data");
+		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "game-data-" + Environment.ProcessId);
 
 		/// <summary>
 		/// The scene's objects are destroyed at the end of the frame and the host builds the level.
