@@ -1,6 +1,7 @@
 // The host: does Unity's part. It builds the game scene, then reads commands from standard input,
 // one a line, and runs frames at a fixed step. README.md lists the commands.
 using System;
+using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -12,6 +13,10 @@ public static class Host
 	{
 		Engine.Reset();
 		SceneBuilder.Build(Scenes.GAME);
+		// What the missing gameplay would listen to
+		SwipeDetect.swipeEvent += swipe => Debug.Log("swipeEvent " + swipe);
+		KeyboardControl.keyboardEvent += swipe => Debug.Log("keyboardEvent " + swipe);
+		GPULoader.donePreloadingEvent += () => Debug.Log("donePreloadingEvent");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
@@ -103,11 +108,22 @@ public static class Host
 				else
 					find(w[1]).SendMessage(w[2]);
 				return;
+			case "call":
+				MethodInfo method = gameType(w[1]).GetMethods().First(m => m.Name == w[2] && m.IsStatic && m.GetParameters().Length == w.Length - 3);
+				object[] args = method.GetParameters().Select((p, n) => argument(gameType(w[1]), p.ParameterType, w[n + 3])).ToArray();
+				Debug.Log(w[1] + "." + w[2] + " = " + format(method.Invoke(null, args)));
+				return;
+			case "gizmos":
+				foreach (var gizmo in Gizmos.lines)
+					Debug.Log("line " + gizmo.Key + " from " + gizmo.Value[0] + " to " + gizmo.Value[1]);
+				return;
 			case "show":
-				if (w.Length > 2)
+				if (w.Length > 2 && GameObject.Find(w[1]) == null)
+					Debug.Log(w[1] + "." + w[2] + " = " + format(gameType(w[1]).GetField(w[2]).GetValue(null)));
+				else if (w.Length > 2)
 				{
 					Component owner = ownerOf(find(w[1]), w[2]);
-					Debug.Log(w[1] + "." + w[2] + " = " + owner.GetType().GetField(w[2]).GetValue(owner));
+					Debug.Log(w[1] + "." + w[2] + " = " + format(owner.GetType().GetField(w[2]).GetValue(owner)));
 				}
 				else
 					show(find(w[1]), "");
@@ -142,6 +158,36 @@ public static class Host
 		if (bool.TryParse(s, out b))
 			return b;
 		return s;
+	}
+
+	private static Type gameType(string name)
+	{
+		return typeof(GameHud).Assembly.GetType(name, true);
+	}
+
+	/// <summary>
+	/// An argument of a type that text does not give is the static field of that name on the type.
+	/// </summary>
+	private static object argument(Type owner, Type type, string text)
+	{
+		if (type.IsEnum)
+			return Enum.Parse(type, text);
+		if (type == typeof(string))
+			return text;
+		if (type.IsPrimitive)
+			return Convert.ChangeType(value(text), type, CultureInfo.InvariantCulture);
+		return owner.GetField(text).GetValue(null);
+	}
+
+	private static string format(object v)
+	{
+		if (v == null)
+			return "null";
+		if (v is DictionaryEntry)
+			return ((DictionaryEntry)v).Key + "=" + format(((DictionaryEntry)v).Value);
+		if (v is string || !(v is IEnumerable))
+			return v.ToString();
+		return "[" + string.Join(", ", ((IEnumerable)v).Cast<object>().Select(format)) + "]";
 	}
 
 	private static GameObject find(string path)
