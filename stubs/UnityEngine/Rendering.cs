@@ -70,12 +70,11 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active;
-		public bool created;
 
 		public RenderTexture(int width, int height, int depth) : base(width, height) { }
 
-		public void Create() { created = true; }
-		public void Release() { created = false; }
+		public void Create() { }
+		public void Release() { }
 		public void DiscardContents() { }
 	}
 

@@ -32,22 +32,25 @@ public class iTween : MonoBehaviour
 	/// </summary>
 	public static void ScaleFrom(GameObject target, Hashtable args)
 	{
+		Hashtable a = lowerKeys(args);
 		Vector3 own = target.transform.localScale;
-		Vector3 start = components(lowerKeys(args), own);
+		Vector3 start = components(a, own);
 		target.transform.localScale = start;
-		launch(target, Kind.Scale, args, start, own);
+		launch(target, Kind.Scale, a, start, own);
 	}
 
 	public static void ScaleTo(GameObject target, Hashtable args)
 	{
+		Hashtable a = lowerKeys(args);
 		Vector3 own = target.transform.localScale;
-		launch(target, Kind.Scale, args, own, components(lowerKeys(args), own));
+		launch(target, Kind.Scale, a, own, components(a, own));
 	}
 
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		Vector3 own = isLocal(lowerKeys(args)) ? target.transform.localPosition : target.transform.position;
-		launch(target, Kind.Move, args, own, components(lowerKeys(args), own));
+		Hashtable a = lowerKeys(args);
+		Vector3 own = isLocal(a) ? target.transform.localPosition : target.transform.position;
+		launch(target, Kind.Move, a, own, components(a, own));
 	}
 
 	/// <summary>
@@ -56,7 +59,7 @@ public class iTween : MonoBehaviour
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
 		Hashtable a = lowerKeys(args);
-		launch(target, Kind.Value, args, new Vector3(number(a["from"]), 0, 0), new Vector3(number(a["to"]), 0, 0));
+		launch(target, Kind.Value, a, new Vector3(number(a["from"]), 0, 0), new Vector3(number(a["to"]), 0, 0));
 	}
 
 	public static void Stop(GameObject target)
@@ -73,11 +76,14 @@ public class iTween : MonoBehaviour
 		return target.GetComponentsInChildren<iTween>().Count(t => t.gameObject == target && !t.finished);
 	}
 
+	/// <summary>
+	/// args has its keys lowered already.
+	/// </summary>
 	private static void launch(GameObject target, Kind kind, Hashtable args, Vector3 from, Vector3 to)
 	{
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
-		tween.args = lowerKeys(args);
+		tween.args = args;
 		tween.from = from;
 		tween.to = to;
 		tween.duration = tween.args.ContainsKey("time") ? number(tween.args["time"]) : 1f;
