@@ -63,7 +63,6 @@ public class HudTests : SceneTest
 	{
 		Run("frames 1", "set LevelController distancePassed 321.7", "set LevelController magnets 4", "tap GameHud/pauseButton", "frames 1");
 		Assert.True(Get<LevelController>("LevelController").paused);
-		Assert.False(Get<AudioSource>("BackgroundMusic").isPlaying);
 		Assert.StartsWith("Distance: 321 m", Text("PausePopup(Clone)/figuresText"));
 		Assert.Contains("Magnets: 4", Text("PausePopup(Clone)/figuresText"));
 
@@ -74,7 +73,7 @@ public class HudTests : SceneTest
 		Assert.True(Get<LevelController>("LevelController").paused);
 		Run("frames 60");
 		Assert.False(Get<LevelController>("LevelController").paused);
-		Assert.True(Get<AudioSource>("BackgroundMusic").isPlaying);
+		Assert.Matches("(?s)Play music.*Pause music.*Play music", Log);
 		Assert.Contains("PlayOneShot countDownGoSound 0.3", Log);
 	}
 

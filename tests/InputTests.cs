@@ -74,6 +74,11 @@ public class InputTests : SceneTest
 		Assert.Equal(CursorUtils.HitState.UpNoChange, CursorUtils.hitState());
 		Assert.Equal(Vector3.zero, CursorUtils.ray(hudCam).direction);
 
+		Run("touch Began 50 60");
+		Assert.Equal(CursorUtils.HitState.Down, CursorUtils.hitState());
+		Run("touch Ended 50 60");
+		Assert.Equal(CursorUtils.HitState.Up, CursorUtils.hitState());
+
 		Run("axis wheel 0.1");
 		Assert.Equal(-20f, CursorUtils.deltaPosition().y, 3);
 	}

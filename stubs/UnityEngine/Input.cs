@@ -28,10 +28,27 @@ namespace UnityEngine
 		private static bool button;
 		private static bool buttonDown;
 		private static bool buttonUp;
+		private static Touch[] currentTouches;
 
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; }
-		public static Touch[] touches { get; set; }
+
+		/// <summary>
+		/// As on a phone, the first touch is also the mouse: it moves the pointer, Began presses
+		/// button 0, Moved and Stationary hold it, Ended and Canceled release it.
+		/// </summary>
+		public static Touch[] touches
+		{
+			get { return currentTouches; }
+			set
+			{
+				currentTouches = value;
+				if (value.Length == 0)
+					return;
+				mousePosition = new Vector3(value[0].position.x, value[0].position.y, 0);
+				SetMouseButton(value[0].phase != TouchPhase.Ended && value[0].phase != TouchPhase.Canceled);
+			}
+		}
 		public static int touchCount { get { return touches.Length; } }
 
 		internal static void reset()
@@ -41,7 +58,7 @@ namespace UnityEngine
 			button = buttonDown = buttonUp = false;
 			mousePosition = Vector3.zero;
 			acceleration = Vector3.zero;
-			touches = new Touch[0];
+			currentTouches = new Touch[0];
 		}
 
 		/// <summary>
@@ -51,7 +68,7 @@ namespace UnityEngine
 		{
 			keysDown.Clear();
 			buttonDown = buttonUp = false;
-			touches = new Touch[0];
+			currentTouches = new Touch[0];
 			axes.Remove("Mouse ScrollWheel");
 		}
 

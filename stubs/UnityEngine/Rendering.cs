@@ -155,10 +155,16 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying { get; private set; }
 
-		public void Play() { isPlaying = true; }
-		public void Pause() { isPlaying = false; }
+		public void Play()
+		{
+			Debug.Log("Play " + (clip == null ? "null" : clip.name));
+		}
+
+		public void Pause()
+		{
+			Debug.Log("Pause " + (clip == null ? "null" : clip.name));
+		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
