@@ -26,7 +26,7 @@ public static class Host
 			}
 			catch (Exception e)
 			{
-				Debug.Log("cannot run \"" + line + "\": " + e.Message);
+				Debug.Log("cannot run \"" + line + "\": " + e.GetBaseException().Message);
 			}
 		}
 	}
@@ -81,6 +81,11 @@ public static class Host
 				Engine.ApplicationPause(w[0] == "background");
 				break;
 			case "pref":
+				if (w.Length == 2)
+				{
+					Debug.Log(w[1] + " = " + savedValue(w[1]));
+					return;
+				}
 				int i;
 				float f;
 				if (int.TryParse(w[2], out i))
@@ -158,6 +163,16 @@ public static class Host
 		if (bool.TryParse(s, out b))
 			return b;
 		return s;
+	}
+
+	private static string savedValue(string key)
+	{
+		if (!PlayerPrefs.HasKey(key))
+			return "not set";
+		float f = PlayerPrefs.GetFloat(key, float.NaN);
+		if (!float.IsNaN(f))
+			return f.ToString(CultureInfo.InvariantCulture);
+		return PlayerPrefs.GetString(key, null) ?? PlayerPrefs.GetInt(key).ToString();
 	}
 
 	private static Type gameType(string name)
