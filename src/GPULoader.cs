@@ -25,9 +25,9 @@ public class GPULoader : MonoBehaviour
 	{
 		// A second loader still runs its own preload but fires the event through the first
 		// instance.
+		rt = new RenderTexture(32, 32, 16);
 		if (instance) return;
 		instance = this;
-		rt = new RenderTexture(32, 32, 16);
 	}
 	
 	public IEnumerator preloadGPU()
@@ -98,7 +98,7 @@ public class GPULoader : MonoBehaviour
 			foreach(Transform t in go.transform)
 			{
 				// This touches each child's main texture but renders nothing.
-				if(t.renderer != null)
+				if(t.renderer != null && t.renderer.sharedMaterial.mainTexture != null)
 					testTextWidth = t.renderer.sharedMaterial.mainTexture.width;
 			}
 			go.SetActive(oldState);

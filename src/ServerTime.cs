@@ -48,13 +48,21 @@ public class ServerTime : MonoBehaviour
 			// With no resolver, external entities and DTDs referenced by the response are not
 			// fetched.
 			xmlDoc.XmlResolver = null;
-			xmlDoc.LoadXml(www.text);
-			XmlNode XMLDataNode = xmlDoc.SelectSingleNode("serverTime");
-			// Expects a root element named serverTime holding an integer. A missing node or
-			// non-numeric text throws here, leaving conState at PENDING.
-			serverTime = int.Parse(XMLDataNode.InnerText);
-			
-			conState = CONNECTION_STATE.SUCCESS;
+			try
+			{
+				xmlDoc.LoadXml(www.text);
+				XmlNode XMLDataNode = xmlDoc.SelectSingleNode("serverTime");
+				// Expects a root element named serverTime holding an integer. Malformed XML, a
+				// missing node or non-numeric text counts as a failed request.
+				serverTime = int.Parse(XMLDataNode.InnerText);
+				
+				conState = CONNECTION_STATE.SUCCESS;
+			}
+			catch (System.Exception e)
+			{
+				Debug.Log("ERROR server time: " + e.Message);
+				conState = CONNECTION_STATE.FAILED;
+			}
 		}
 		else
 		{

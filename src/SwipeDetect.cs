@@ -131,19 +131,9 @@ public class SwipeDetect : MonoBehaviour
 							// Mouse moved negative
 							else if(deltaSwipe < 0)
 							{
-								// Determine Right or Left
-								float deltaSwipeDir = Mathf.Sign(Input.mousePosition.x - mouseStartPosition.x);
-								if(deltaSwipeDir > 0)
-								{
-									lastSwipe = SwipeDirection.Right;
-									if(swipeEvent != null){
-										swipeEvent(SwipeDirection.Right);
-									}
-								}else if(deltaSwipeDir < 0){
-									lastSwipe = SwipeDirection.Left;
-									if(swipeEvent != null){
-										swipeEvent(SwipeDirection.Left);
-									}
+								lastSwipe = SwipeDirection.Down;
+								if(swipeEvent != null){
+									swipeEvent(SwipeDirection.Down);
 								}
 							}
 							swiped = true;
@@ -253,19 +243,9 @@ public class SwipeDetect : MonoBehaviour
 							// Touch moved negative
 							else if(deltaSwipe < 0)
 							{
-								// Determine Right or Left
-								float deltaSwipeDir = Mathf.Sign(touch.position.x - startPos.x);
-								if(deltaSwipeDir > 0)
-								{
-									lastSwipe = SwipeDirection.Right;
-									if(swipeEvent != null){
-										swipeEvent(SwipeDirection.Right);
-									}
-								}else if(deltaSwipeDir < 0){
-									lastSwipe = SwipeDirection.Left;
-									if(swipeEvent != null){
-										swipeEvent(SwipeDirection.Left);
-									}
+								lastSwipe = SwipeDirection.Down;
+								if(swipeEvent != null){
+									swipeEvent(SwipeDirection.Down);
 								}
 							}
 							swiped = true;

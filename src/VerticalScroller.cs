@@ -44,6 +44,8 @@ public class VerticalScroller : MonoBehaviour {
 		foreach (Renderer r in renderers) {
 			bounds.Encapsulate(r.bounds);
 		}
+		// The clamp in LateUpdate turns the bounds back into world points, so they are kept local.
+		bounds.SetMinMax(transform.InverseTransformPoint(bounds.min), transform.InverseTransformPoint(bounds.max));
 
 		// Screen bottom and top are taken at the object's depth from the camera, then moved inward
 		// by the margins.

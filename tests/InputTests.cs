@@ -37,7 +37,7 @@ public class InputTests : SceneTest
 		Assert.Empty(swipes("move 300 300", "press", "move 420 500", "release"));
 		Assert.Empty(swipes("move 300 300", "press", "frames 30", "move 300 400", "release"));
 		Assert.Equal(new[] { Swipe.Up }, swipes("move 300 300", "press", "move 300 400", "move 300 500", "release"));
-		Assert.Equal(new[] { Swipe.Right }, swipes("move 300 300", "press", "move 310 200", "release"));
+		Assert.Equal(new[] { Swipe.Down }, swipes("move 300 300", "press", "move 300 200", "release"));
 		Assert.Equal(new[] { Swipe.Left }, swipes("touch Began 300 300", "touch Moved 200 280", "touch Ended 200 280"));
 	}
 
@@ -102,6 +102,7 @@ public class InputTests : SceneTest
 	public void ScrollerFollowsTheDragSlidesOnAndStaysOnScreen()
 	{
 		Transform list = GameObject.Find("ScrollList").transform;
+		list.position = new Vector3(0, 2, 0);
 		Run("frames 2");
 		Assert.Equal(0.5f, list.position.y, 3);
 

@@ -45,11 +45,27 @@ public class SceneObjectTests : SceneTest
 	}
 
 	[Fact]
+	public void ASecondGpuLoaderPreloadsWithItsOwnTarget()
+	{
+		int done = 0;
+		Action count = () => done++;
+		GPULoader.donePreloadingEvent += count;
+		GPULoader second = new GameObject("SecondLoader").AddComponent<GPULoader>();
+		second.gpuCam = Utils.getCamera("GpuCam");
+		second.preloadArray = new[] { GameObject.Find("Preload0") };
+		Run("frames 1", "send SecondLoader preloadGPU", "frames 2");
+		GPULoader.donePreloadingEvent -= count;
+		Assert.Equal(1, done);
+		Assert.True(Shown("GPULoader"));
+	}
+
+	[Fact]
 	public void GpuLoaderLightweightReportsAtOnce()
 	{
 		int done = 0;
 		Action count = () => done++;
 		GPULoader.donePreloadingEvent += count;
+		GameObject.Find("Preload0/Mesh").renderer.material.mainTexture = null;
 		Run("frames 1", "send GPULoader preloadGPULightweight");
 		GPULoader.donePreloadingEvent -= count;
 		Assert.Equal(1, done);

@@ -55,7 +55,7 @@ public class ServerTimeTests : SceneTest
 	}
 
 	[Fact]
-	public void DailyWordWaitsWhileTheRequestIsPendingAndABadAnswerLeavesItUnknown()
+	public void DailyWordWaitsWhileTheRequestIsPendingAndABadAnswerFailsIt()
 	{
 		TcpListener bad = new TcpListener(IPAddress.Loopback, 0);
 		bad.Start();
@@ -77,9 +77,8 @@ public class ServerTimeTests : SceneTest
 			Run("frames 1");
 			Assert.Equal(CONNECTION_STATE.PENDING, ServerTime.instance.conState);
 			Run("frames 5");
-			Assert.Equal(CONNECTION_STATE.PENDING, ServerTime.instance.conState);
+			Assert.Equal(CONNECTION_STATE.FAILED, ServerTime.instance.conState);
 			Assert.Equal(-1, DailyChallengeSystem.instance.currentWordIndex);
-			Assert.Contains("FormatException", Log);
 		}
 		finally
 		{

@@ -228,6 +228,12 @@ namespace UnityEngine
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 
+		public void SetMinMax(Vector3 min, Vector3 max)
+		{
+			center = (min + max) * 0.5f;
+			extents = (max - min) * 0.5f;
+		}
+
 		public void Encapsulate(Bounds b)
 		{
 			Vector3 lo = min, hi = max, bLo = b.min, bHi = b.max;
