@@ -25,18 +25,28 @@ public class SceneObjectTests : SceneTest
 		Assert.Equal(22f, angle(items[0]), 2);
 	}
 
-	[Fact]
-	public void GpuLoaderPreloadsEachObjectOnceThenReportsAndGoes()
+	private static int preloadsDone(params string[] commands)
 	{
 		int done = 0;
 		Action count = () => done++;
 		GPULoader.donePreloadingEvent += count;
+		try
+		{
+			Run(commands);
+		}
+		finally
+		{
+			GPULoader.donePreloadingEvent -= count;
+		}
+		return done;
+	}
+
+	[Fact]
+	public void GpuLoaderPreloadsEachObjectOnceThenReportsAndGoes()
+	{
 		Camera gpuCam = Utils.getCamera("GpuCam");
-		Run("frames 1", "send GPULoader preloadGPU", "frames 2");
-		Assert.Equal(0, done);
-		Run("frames 3");
-		GPULoader.donePreloadingEvent -= count;
-		Assert.Equal(1, done);
+		Assert.Equal(0, preloadsDone("frames 1", "send GPULoader preloadGPU", "frames 2"));
+		Assert.Equal(1, preloadsDone("frames 3"));
 		Assert.Equal(3, gpuCam.renderCount);
 		Assert.Null(gpuCam.targetTexture);
 		Assert.False(Shown("Preload1"));
@@ -47,28 +57,18 @@ public class SceneObjectTests : SceneTest
 	[Fact]
 	public void ASecondGpuLoaderPreloadsWithItsOwnTarget()
 	{
-		int done = 0;
-		Action count = () => done++;
-		GPULoader.donePreloadingEvent += count;
 		GPULoader second = new GameObject("SecondLoader").AddComponent<GPULoader>();
 		second.gpuCam = Utils.getCamera("GpuCam");
 		second.preloadArray = new[] { GameObject.Find("Preload0") };
-		Run("frames 1", "send SecondLoader preloadGPU", "frames 2");
-		GPULoader.donePreloadingEvent -= count;
-		Assert.Equal(1, done);
+		Assert.Equal(1, preloadsDone("frames 1", "send SecondLoader preloadGPU", "frames 2"));
 		Assert.True(Shown("GPULoader"));
 	}
 
 	[Fact]
 	public void GpuLoaderLightweightReportsAtOnce()
 	{
-		int done = 0;
-		Action count = () => done++;
-		GPULoader.donePreloadingEvent += count;
 		GameObject.Find("Preload0/Mesh").renderer.material.mainTexture = null;
-		Run("frames 1", "send GPULoader preloadGPULightweight");
-		GPULoader.donePreloadingEvent -= count;
-		Assert.Equal(1, done);
+		Assert.Equal(1, preloadsDone("frames 1", "send GPULoader preloadGPULightweight"));
 		Assert.Equal(0, Utils.getCamera("GpuCam").renderCount);
 		Assert.False(Shown("Preload1"));
 		Run("frames 1");

@@ -239,8 +239,7 @@ namespace UnityEngine
 			Vector3 lo = min, hi = max, bLo = b.min, bHi = b.max;
 			lo = new Vector3(Math.Min(lo.x, bLo.x), Math.Min(lo.y, bLo.y), Math.Min(lo.z, bLo.z));
 			hi = new Vector3(Math.Max(hi.x, bHi.x), Math.Max(hi.y, bHi.y), Math.Max(hi.z, bHi.z));
-			center = (lo + hi) * 0.5f;
-			extents = (hi - lo) * 0.5f;
+			SetMinMax(lo, hi);
 		}
 
 		/// <summary>
